@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// Ball subtype with no added behaviour.
+/// </summary>
+public class CannonBall : Ball
+{
+}

@@ -1,0 +1,14 @@
+using UnityEngine;
+
+/// <summary>
+/// None is 0, so an unset field reads as None.
+/// </summary>
+public enum MonsterKind
+{
+	None,
+	Running,
+	Crawling,
+	Fat,
+	Walking,
+	Wobbly
+}

@@ -1,0 +1,9 @@
+/// <summary>
+/// None is 0, so an unset field reads as None.
+/// </summary>
+public enum PopupKind {
+	None,
+	Rate,
+	PaymentError,
+	PaymentWindow
+}

@@ -1,0 +1,12 @@
+using UnityEngine;
+
+/// <summary>
+/// None is 0, so an unset field reads as None.
+/// </summary>
+public enum StatisticsKind
+{
+	None,
+	Splunk,
+	Umeng,
+	PHP
+}
