@@ -13,10 +13,12 @@ public static class CampaignSetup {
 				Requirements = new List<Campaign>(),
 				OutroScene = "HumanFinishComix",
 				Levels = new List<LevelConfig>(),
-				failsToHandicap = new qfloat(),
-				pathSpeed = new qfloat(),
-				ballsNumber = new qfloat(),
-				ballsToRollOut = new qfloat()
+				failsToHandicap = new qfloat(3),
+				pathSpeed = new qfloat(-0.1f),
+				ballsNumber = new qfloat(-0.1f),
+				ballsToRollOut = new qfloat(0),
+				DynamicDifficultyFailInterval = new qfloat(3),
+				DynamicDifficultyBonus = new qfloat(0.1f)
 				
 			}
 		},

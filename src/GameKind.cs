@@ -8,5 +8,6 @@ public enum GameKind
 	Dev,
 	Campaign,
 	Editor,
-	RandomServerLevel
+	RandomServerLevel,
+	NotSet
 }

@@ -16,7 +16,7 @@ public static class GeomExtensions
 	/// <summary>
 	/// Rotates about Z so that local +X points along direction. A zero direction gives angle 0.
 	/// </summary>
-	public static Quaternion LookRotation2D (Vector2 direction)
+	public static Quaternion LookRotation2D (this Vector2 direction)
 	{
 		float angle = Mathf.Atan2 (direction.y, direction.x) * Mathf.Rad2Deg;
 		return Quaternion.AngleAxis (angle, Vector3.forward);

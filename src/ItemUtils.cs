@@ -9,18 +9,18 @@ public static class ItemUtils
 
     public static bool IsArmor(ItemKind item)
     {
-        return item > ItemKind.ArmorPiece0 && item < ItemKind.Coins;
+        return item > ItemKind.MinArmor && item < ItemKind.MaxArmor;
     }
 
     public static bool IsWeapon(ItemKind item)
     {
-        // The weapon range spans Invalid to Soul, so it can overlap the bullet range.
-        return item > ItemKind.Invalid && item < ItemKind.Soul;
+        // The weapon range spans None to MaxWeapon, below the bullet range.
+        return item > ItemKind.None && item < ItemKind.MaxWeapon;
     }
 
     public static bool IsBullet(ItemKind item)
     {
-        return item > ItemKind.ArrowPiece && item < ItemKind.ArmorPiece0;
+        return item > ItemKind.MinBullet && item < ItemKind.MaxBullet;
     }
 
     /// <summary>

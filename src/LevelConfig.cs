@@ -167,7 +167,8 @@ public class LevelConfig : LevelConfigAbstract
 	}
 
 	/// <summary>
-	/// Returns null for a null source; otherwise returns result unchanged.
+	/// Returns null for a null source; otherwise fills result with the level's own data (id,
+	/// author, description, campaign, index, limits, target) and returns it.
 	/// </summary>
 	public static LevelConfig DeserializeJson(Boomlagoon.JSON.JsonObject source, LevelConfig result)
 	{
@@ -175,6 +176,36 @@ public class LevelConfig : LevelConfigAbstract
 		{
 			return null;
 		}
+		PintHelper.PushMemberName("id");
+		result.id = source.GetString("id");
+		PintHelper.PopMemberName();
+		PintHelper.PushMemberName("author");
+		result.author = source.GetString("author");
+		PintHelper.PopMemberName();
+		PintHelper.PushMemberName("authorEmail");
+		result.authorEmail = source.GetString("authorEmail");
+		PintHelper.PopMemberName();
+		PintHelper.PushMemberName("description");
+		result.description = source.GetString("description");
+		PintHelper.PopMemberName();
+		PintHelper.PushMemberName("Campaign");
+		result.Campaign = (Campaign)Enum.Parse(typeof(Campaign), source.GetString("Campaign"));
+		PintHelper.PopMemberName();
+		PintHelper.PushMemberName("Index");
+		result.Index = (int)source.GetLong("Index");
+		PintHelper.PopMemberName();
+		PintHelper.PushMemberName("TimeLimit");
+		result.TimeLimit = (int)source.GetLong("TimeLimit");
+		PintHelper.PopMemberName();
+		PintHelper.PushMemberName("MoveLimit");
+		result.MoveLimit = (int)source.GetLong("MoveLimit");
+		PintHelper.PopMemberName();
+		PintHelper.PushMemberName("TargetScore");
+		result.TargetScore = (int)source.GetLong("TargetScore");
+		PintHelper.PopMemberName();
+		PintHelper.PushMemberName("WinCondition");
+		result.WinCondition = (WinCondition)Enum.Parse(typeof(WinCondition), source.GetString("WinCondition"));
+		PintHelper.PopMemberName();
 		return result;
 	}
 
@@ -188,6 +219,36 @@ public class LevelConfig : LevelConfigAbstract
 		Boomlagoon.JSON.JsonObject jsonObject = new Boomlagoon.JSON.JsonObject();
 		// "_t" tags the object's type in the JSON.
 		jsonObject.Add("_t", "LevelConfig");
+		PintHelper.PushMemberName("id");
+		jsonObject.Add("id", this.id);
+		PintHelper.PopMemberName();
+		PintHelper.PushMemberName("author");
+		jsonObject.Add("author", this.author);
+		PintHelper.PopMemberName();
+		PintHelper.PushMemberName("authorEmail");
+		jsonObject.Add("authorEmail", this.authorEmail);
+		PintHelper.PopMemberName();
+		PintHelper.PushMemberName("description");
+		jsonObject.Add("description", this.description);
+		PintHelper.PopMemberName();
+		PintHelper.PushMemberName("Campaign");
+		jsonObject.Add("Campaign", this.Campaign.ToString());
+		PintHelper.PopMemberName();
+		PintHelper.PushMemberName("Index");
+		jsonObject.Add("Index", (long)this.Index);
+		PintHelper.PopMemberName();
+		PintHelper.PushMemberName("TimeLimit");
+		jsonObject.Add("TimeLimit", (long)this.TimeLimit);
+		PintHelper.PopMemberName();
+		PintHelper.PushMemberName("MoveLimit");
+		jsonObject.Add("MoveLimit", (long)this.MoveLimit);
+		PintHelper.PopMemberName();
+		PintHelper.PushMemberName("TargetScore");
+		jsonObject.Add("TargetScore", (long)this.TargetScore);
+		PintHelper.PopMemberName();
+		PintHelper.PushMemberName("WinCondition");
+		jsonObject.Add("WinCondition", this.WinCondition.ToString());
+		PintHelper.PopMemberName();
 		return jsonObject;
 	}
 
@@ -280,7 +341,7 @@ public class LevelConfig : LevelConfigAbstract
 		GamePrefabs.CreateInstance();
 		this.ballContainer = new GameObject("ballContainer").transform;
 		this.ballContainer.parent = transform;
-		this.arcadeZone = ((!this.ArcadeMode) ? ArcadeZone.ClassicMode : ArcadeZone.Start);
+		this.arcadeZone = ((!this.ArcadeMode) ? ArcadeZone.None : ArcadeZone.Down);
 		BoxCollider2D collider2D = base.collider2D as BoxCollider2D;
 		Vector2 vector = (Vector2)transform.position + collider2D.center;
 		Vector2 size = collider2D.size;

@@ -6,6 +6,7 @@ using UnityEngine;
 public enum LoseConditionForLevelArrange
 {
 	None,
-	Moves,
-	Time
+	MoveLimit,
+	TimeLimit,
+	ClearBoard
 }

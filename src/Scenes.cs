@@ -1,5 +1,3 @@
-using Soomla;
-
 /// <summary>
 /// There is no None member, so an unset field reads as Loader.
 /// </summary>

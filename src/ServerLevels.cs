@@ -26,7 +26,7 @@ public static class ServerLevels
     /// </summary>
     private static IEnumerator ServerAction(string action, DictionaryFixed<string, string> getParams, DictionaryFixed<string, string> postParams = null)
     {
-        string serverParth = "http://levels.example/editor/";
+        string serverParth = ServerSetup.LevelsServerAddress;
         string account = string.Format("{0}@{1}", Auth.GetClientUid(), PartnerSetup.partner);
         StringBuilder ss = new StringBuilder();
         ss.AppendFormat("{0}?action={1}&account={2}&game={3}", serverParth, WWW.EscapeURL(action), WWW.EscapeURL(account), The.config.gameGroup);

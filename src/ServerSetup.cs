@@ -9,4 +9,9 @@ public static class ServerSetup
 	internal static string LobbyServerAddress = "http://lobby.example/adlobby"+ LobbyVersion + "/rest/";
 
 	public static readonly string LobbyServersUrl = string.Empty;
+
+	/// <summary>
+	/// The community level server (ServerLevels); the host can point it elsewhere.
+	/// </summary>
+	public static string LevelsServerAddress = "http://levels.example/editor/";
 }

@@ -1,5 +1,3 @@
-using JSONUtilsGame;
-
 /// <summary>
 /// There is no None member, so an unset field reads as BonusDaily.
 /// </summary>

@@ -1,0 +1,6 @@
+/// <summary>
+/// The billing service behind The.paymentService; this game has none.
+/// </summary>
+public abstract class AbstractPaymentService
+{
+}

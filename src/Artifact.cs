@@ -1,0 +1,6 @@
+/// <summary>
+/// A collected artifact, as handed to ArtifactsConfig.OnCollectCallback.
+/// </summary>
+public class Artifact
+{
+}

@@ -1,0 +1,39 @@
+using UnityEngine;
+
+/// <summary>
+/// A bonus the player can be given; BonusSetup decides when, Process pays it into Wealth.
+/// </summary>
+public abstract class Bonus {
+	public string bonusId;
+	public BonusType bonusType;
+	
+	protected Bonus(string bonusId, BonusType bonusType) {
+		this.bonusId = bonusId;
+		this.bonusType = bonusType;
+	}
+	
+	public virtual void Process(BonusHistoryHolder historyHolder) {
+		Grant(GetReward());
+	}
+	
+	public abstract Reward GetReward();
+	
+	public abstract Reward GetReward(int day);
+	
+	/// <summary>
+	/// Rubies and lives go to Wealth; the other reward types have no wealth of their own here.
+	/// </summary>
+	protected void Grant(Reward reward) {
+		switch (reward.type) {
+			case RewardType.RUBIES:
+				Wealth.Add(WealthType.RUBIES, reward.amount, TransactionType.BonusIncome);
+				break;
+			case RewardType.LIFE:
+				Wealth.Add(WealthType.LIVES, reward.amount, TransactionType.BonusIncome);
+				break;
+			default:
+				Debug.LogError("Bonus " + bonusId + ": no wealth for reward " + reward.type);
+				break;
+		}
+	}
+}

@@ -1,0 +1,4 @@
+public class FriendInfo
+{
+    public string name;
+}

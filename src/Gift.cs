@@ -1,0 +1,5 @@
+public class Gift
+{
+    public GiftType type;
+    public string fromName;
+}

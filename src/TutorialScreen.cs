@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// The tutorial screen prefab held by GamePrefabs.
+/// </summary>
+public class TutorialScreen : MonoBehaviour
+{
+}

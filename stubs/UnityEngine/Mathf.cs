@@ -1,0 +1,49 @@
+// Stand-in for the engine's Mathf (UnityEngine), written for this project.
+using System;
+
+namespace UnityEngine
+{
+	public static class Mathf
+	{
+		public const float PI = (float)Math.PI;
+		public const float Rad2Deg = 180f / PI;
+		public const float Deg2Rad = PI / 180f;
+
+		public static float Clamp (float value, float min, float max)
+		{
+			return value < min ? min : (value > max ? max : value);
+		}
+
+		public static int Clamp (int value, int min, int max)
+		{
+			return value < min ? min : (value > max ? max : value);
+		}
+
+		public static float Clamp01 (float value)
+		{
+			return Clamp (value, 0f, 1f);
+		}
+
+		public static float Min (float a, float b) { return a < b ? a : b; }
+		public static int Min (int a, int b) { return a < b ? a : b; }
+		public static float Max (float a, float b) { return a > b ? a : b; }
+		public static int Max (int a, int b) { return a > b ? a : b; }
+
+		public static float Lerp (float a, float b, float t)
+		{
+			return a + (b - a) * Clamp01 (t);
+		}
+
+		public static float Atan2 (float y, float x) { return (float)Math.Atan2 (y, x); }
+		public static float Abs (float f) { return Math.Abs (f); }
+		public static int Abs (int i) { return Math.Abs (i); }
+		public static float Sqrt (float f) { return (float)Math.Sqrt (f); }
+		public static float Sin (float f) { return (float)Math.Sin (f); }
+		public static float Cos (float f) { return (float)Math.Cos (f); }
+
+		public static bool Approximately (float a, float b)
+		{
+			return Math.Abs (b - a) < Math.Max (1e-6f * Math.Max (Math.Abs (a), Math.Abs (b)), 1e-45f * 8f);
+		}
+	}
+}
