@@ -48,7 +48,7 @@ public static class LevelDefinitions
         level.author = string.Empty;
         level.authorEmail = string.Empty;
         level.description = string.Empty;
-        level.id = string.Empty;
+        level.id = "level" + index.ToString("D2");
         level.WinCondition = WinCondition.Scores;
         level.TargetScore = 300;
         level.TwoStarsScore = 700 + 100 * index;

@@ -111,7 +111,7 @@ public static class BonusSetup {
 	
 	/// <summary>
 	/// Advances the stored streak. A claim on the next day increments chainedUse and wraps to 1
-	/// after the last day (7). A gap of several days still increments. A past lastUsed date with a
+	/// after the last day (7). A gap of several days starts the streak over. A past lastUsed date with a
 	/// full streak becomes -1, and a later pass with -1 restarts at 1. The result is always saved
 	/// to PlayerPrefs.
 	/// </summary>
@@ -134,7 +134,7 @@ public static class BonusSetup {
 						}
 					} else if (currentDays - usedDays > 1) {
 						history.lastUsed = DateTime.UtcNow;
-						history.chainedUse++;
+						history.chainedUse = 0;
 					} else if (currentDays == usedDays) {
 						history.chainedUse++;
 					} else {
