@@ -247,7 +247,8 @@ public static class GameHost
             + "  banner " + CameraHelper.bannerPixelsPercent.ToString("0.#") + "%  loading " + MainMenuUi.progress.ToString("0%"));
         Out.WriteLine("rubies " + Wealth.Get(WealthType.RUBIES) + "  lives " + Wealth.Get(WealthType.LIVES));
         LevelConfig level = The.level;
-        if (level != null)
+        // A level object without a cannon is not a played level (e.g. a downloaded level's data).
+        if (level != null && level.cannon != null)
         {
             Out.WriteLine("level " + level.Name + (level.ArcadeMode ? " (arcade, zone " + level.ArcadeZone + ")" : string.Empty)
                 + "  score " + The.gameLogic.score.GetValue() + "  energy " + The.ui.energyBar.bar.value.ToString("0.00")

@@ -17,6 +17,8 @@ public static class TestGame
         GameHost.Out = Output;
         GlobalSetup.cheats = false;
         GameHost.Setup(prefsPath);
+        // As in a fresh process: the campaign gets this run's level configs, not the last run's destroyed ones.
+        CampaignConfig.GetCampaign(Campaign.FirstCampaign).Levels.Clear();
         UnityEngine.Random.seed = seed;
         IngamePopup.shown.Clear();
     }

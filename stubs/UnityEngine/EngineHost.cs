@@ -142,6 +142,8 @@ namespace UnityEngine
 				objects.RemoveAll (deadObject);
 				behaviours.RemoveAll (deadBehaviour);
 				coroutines.RemoveAll (finished);
+				// While a request is out, a frame takes its real time, as the network does.
+				if (WWW.inFlight > 0) System.Threading.Thread.Sleep ((int)(FrameTime * 1000));
 			} finally {
 				inStep = Time.inFixed = false;
 			}

@@ -11,6 +11,7 @@ namespace UnityEngine
 	public class WWW
 	{
 		static readonly HttpClient client = new HttpClient ();
+		internal static int inFlight;
 		volatile bool done;
 		string body = "", failure;
 		Dictionary<string, string> headers = new Dictionary<string, string> ();
@@ -20,6 +21,7 @@ namespace UnityEngine
 		// With a form, a POST of its fields as application/x-www-form-urlencoded; else a GET.
 		public WWW (string url, WWWForm form)
 		{
+			System.Threading.Interlocked.Increment (ref inFlight);
 			Task.Run (async () => {
 				try {
 					using (var response = form == null ? await client.GetAsync (url) : await client.PostAsync (url, new FormUrlEncodedContent (form.fields))) {
@@ -35,6 +37,7 @@ namespace UnityEngine
 					failure = e.Message;
 				}
 				done = true;
+				System.Threading.Interlocked.Decrement (ref inFlight);
 			});
 		}
 
