@@ -15,7 +15,7 @@ public class CampaignLevelIndex
     }
 
     /// <summary>
-    /// Levels counted across campaigns, e.g. index 3 of the second campaign gives 28.
+    /// Levels counted across campaigns by EnumHelper.CampaignToInt, e.g. index 3 of FirstCampaign gives 3.
     /// </summary>
     public static int GetLevelNumber(Campaign campaign, int index)
     {

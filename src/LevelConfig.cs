@@ -628,7 +628,7 @@ public class LevelConfig : LevelConfigAbstract
 			this.coinIndex--;
 			if (this.coinIndex < 0)
 			{
-				this.coinIndex = spawns.Count - 2;
+				this.coinIndex++;
 			}
 		}
 	}

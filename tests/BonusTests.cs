@@ -115,7 +115,7 @@ public class BonusTests
     public void HistoryHolderSurvivesSerialization()
     {
         var holder = new BonusHistoryHolder();
-        var when = new DateTime(2024, 2, 29, 23, 59, 58, DateTimeKind.Utc);
+        var when = new DateTime(2024, 2, 29, 23, 59, 58, DateTimeKind.Utc).AddTicks(1234567);
         holder.AddHistory("chainedBonus", new BonusHistory(when, -1));
         holder.AddHistory("registrationBonus", new BonusHistory(when, 1) { oneTimeAllowed = false });
 

@@ -36,6 +36,8 @@ public class PathTests
         Assert.Equal(new Vector2(-12f, 2f), path.nodes[10].position);
         Assert.Equal(path.nodes[0].position, points[0]);
         Assert.Equal(path.nodes[10].position, points[points.Length - 1]);
+        // Nodes without tangents give straight segments, sampled by a cubic that runs at most 1.5
+        // times its mean pace.
         for (int i = 1; i < points.Length; i++)
         {
             float step = Vector2.Distance(points[i - 1], points[i]);

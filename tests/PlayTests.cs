@@ -3,33 +3,45 @@ using System.Collections.Generic;
 using System.Globalization;
 using UnityEngine;
 using Xunit;
-using Xunit.Abstractions;
 
 /// <summary>
 /// Issue 3: a level played from its scene to its end, and the rules the play rests on.
 /// </summary>
 public class PlayTests
 {
-    private readonly ITestOutputHelper log;
-    public PlayTests(ITestOutputHelper log) { this.log = log; }
-
-    private static string Chain()
-    {
-        var s = new List<string>();
-        for (Ball b = The.level.paths[0].pushBall; b != null; b = b.next)
-            s.Add(b.name + ":" + b.color + "@" + b.pathDistance.ToString("0.0") + (Vector2)b.position + (b.isActive ? "" : "(off)"));
-        return string.Join(" ", s);
-    }
-
     private static void AimAndFire(Vector2 target)
     {
         TestGame.Do(string.Format(CultureInfo.InvariantCulture, "mouse {0} {1}", target.x, target.y), "press 0", "release 0");
     }
 
-    private static LevelProgress SavedProgress(int index)
+    private static CampaignProgress Saved()
     {
-        Progress saved = Progress.Deserialize(PlayerPrefs.GetString("progress"));
-        return saved.campaignProgress[Campaign.FirstCampaign].levelProgress[index];
+        return Progress.Deserialize(PlayerPrefs.GetString("progress")).campaignProgress[Campaign.FirstCampaign];
+    }
+
+    /// <summary>
+    /// The last count balls of the chain, nearest the hole.
+    /// </summary>
+    private static List<Ball> FrontBalls(int count)
+    {
+        var all = new List<Ball>();
+        for (Ball b = The.level.paths[0].pushBall; b != null; b = b.next)
+        {
+            if (!b.metaBall) all.Add(b);
+        }
+        return all.GetRange(all.Count - count, count);
+    }
+
+    private static long Scored(Action action)
+    {
+        long before = The.gameLogic.score.GetValue();
+        action();
+        return The.gameLogic.score.GetValue() - before;
+    }
+
+    private static void AssertNear(Vector2 expected, Vector3 actual)
+    {
+        Assert.True(Vector2.Distance(expected, actual) < 0.01f, "expected " + expected + ", got " + actual);
     }
 
     [Fact]
@@ -52,9 +64,8 @@ public class PlayTests
         Assert.Equal(new[] { "Replay", "Next", "Close" }, popup.buttons);
         int score = (int)The.gameLogic.score.GetValue();
         Assert.True(score > 50, "the match and the win sparks score");
-        Assert.Equal(score, SavedProgress(1).MaxScores);
-        Progress saved = Progress.Deserialize(PlayerPrefs.GetString("progress"));
-        Assert.Equal(2, (int)saved.campaignProgress[Campaign.FirstCampaign].maxUnlockedLevelIndex);
+        Assert.Equal(score, Saved().levelProgress[1].MaxScores);
+        Assert.Equal(2, (int)Saved().maxUnlockedLevelIndex);
     }
 
     [Fact]
@@ -73,12 +84,103 @@ public class PlayTests
         Assert.NotNull(TestGame.Popup<LiveLostPopup>());
         Assert.Null(TestGame.Popup<LoseLevelPopup>());
         Assert.Equal(lives - 1, Wealth.Get(WealthType.LIVES));
-        Assert.Equal(1, SavedProgress(1).TimesFailed);
+        Assert.Equal(1, Saved().levelProgress[1].TimesFailed);
 
         TestGame.Do("click OK");
         Assert.NotNull(TestGame.Popup<LoseLevelPopup>());
         TestGame.Do("click OK", "run 1");
         Assert.Equal("WorldMap", SceneBuilders.Names[Application.loadedLevel]);
-        log.WriteLine(TestGame.Output.ToString());
+    }
+
+    [Fact]
+    public void MatchScoreRisesWithShootAndRollCombosAndAMissResetsTheShootCombo()
+    {
+        LevelConfig level = TestGame.PlayLevel(1);
+        TestGame.Do("run 2");
+        // 10 a ball; each shoot combo step above 1 adds 10%, each roll combo step above 1 adds
+        // 100% of that; a shot's match breaks the roll combo.
+        Assert.Equal(30, Scored(() => level.BallsMatch(FrontBalls(3), true)));
+        Assert.Equal(33, Scored(() => level.BallsMatch(FrontBalls(3), true)));
+        Assert.Equal(44, Scored(() => level.BallsMatch(FrontBalls(4), false)));
+        Assert.Equal(66, Scored(() => level.BallsMatch(FrontBalls(3), false)));
+        Assert.Equal(36, Scored(() => level.BallsMatch(FrontBalls(3), true)));
+        Assert.Equal(0, level.RollCombo);
+
+        // A shot straight down meets no ball and leaves the play area.
+        AimAndFire(new Vector2(0f, -8f));
+        TestGame.Do("run 1");
+        Assert.Equal(0, level.ShootCombo);
+        Assert.Equal(30, Scored(() => level.BallsMatch(FrontBalls(3), true)));
+    }
+
+    [Fact]
+    public void FullEnergyBarFiresRewindAndKeepsTheRest()
+    {
+        LevelConfig level = TestGame.PlayLevel(1);
+        TestGame.Do("run 2");
+        // A full bar is 5000.
+        level.AddEnergy(4900);
+        Assert.Equal(0.98f, The.ui.energyBar.bar.value, 3);
+        Assert.True(level.IsSpellAvailable(SpellKind.Rewind));
+        level.AddEnergy(300);
+        Assert.Equal(0.04f, The.ui.energyBar.bar.value, 3);
+        Assert.False(level.IsSpellAvailable(SpellKind.Rewind));
+        TestGame.Do("run 0.1");
+        Assert.True(level.paths[0].suckingBack);
+        level.AddEnergy(level.energyDebuff);
+        Assert.Equal(0f, The.ui.energyBar.bar.value);
+    }
+
+    [Fact]
+    public void FiredBallLandsOnTheSideOfTheHitBallItCameFrom()
+    {
+        // A still chain of alternating colours, so no shot can match.
+        LevelConfig level = TestGame.PlayLevel(1, l =>
+        {
+            l.ballRepeatChance = 0;
+            l.ballsToCreate = 6;
+            l.ballsToRollIn = 6;
+            l.paths[0].defaultSpeed = 0f;
+        });
+        TestGame.Do("run 2");
+
+        // From the back of a ball: it lands before it (ball 3).
+        Ball hit = FrontBalls(3)[0];
+        Ball bullet = level.cannon.shootEmitter.GetComponentInChildren<Ball>();
+        AimAndFire(hit.position + new Vector2(-0.5f, 0f));
+        TestGame.Do("run 1");
+        Assert.Same(bullet, hit.prev);
+
+        // From the front of a ball: it lands behind it (ball 5, two balls further on).
+        hit = FrontBalls(1)[0];
+        bullet = level.cannon.shootEmitter.GetComponentInChildren<Ball>();
+        AimAndFire(hit.position + new Vector2(0.4f, 0f));
+        TestGame.Do("run 1");
+        Assert.Same(bullet, hit.next);
+    }
+
+    [Fact]
+    public void ArcadeCannonSitsOnItsEdgeSlidesAlongItAndMovesToAnotherEdge()
+    {
+        LevelConfig level = TestGame.PlayLevel(LevelDefinitions.ArcadeLevel);
+        Transform cannon = level.cannon.transform;
+        TestGame.Do("run 1");
+        AssertNear(new Vector2(0f, -9f), cannon.position);
+        AssertNear(Vector2.up, cannon.right);
+
+        TestGame.Do("mouse 5 -7", "press 0", "run 0.3", "release 0");
+        AssertNear(new Vector2(5f, -9f), cannon.position);
+
+        TestGame.Do("mouse -13 2", "press 0", "release 0");
+        Assert.Equal(ArcadeZone.Left, level.ArcadeZone);
+        AssertNear(new Vector2(-15f, 2f), cannon.position);
+        AssertNear(Vector2.right, cannon.right);
+
+        // A tap on the cannon's own edge swaps its balls instead of firing.
+        Ball current = level.cannon.shootEmitter.GetComponentInChildren<Ball>();
+        Ball next = level.cannon.nextBall.GetComponentInChildren<Ball>();
+        TestGame.Do("press 0", "release 0");
+        Assert.Same(next, level.cannon.shootEmitter.GetComponentInChildren<Ball>());
+        Assert.Same(current, level.cannon.nextBall.GetComponentInChildren<Ball>());
     }
 }

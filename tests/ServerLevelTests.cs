@@ -1,7 +1,6 @@
 using System;
 using System.Net;
 using System.Net.Sockets;
-using System.Threading;
 using UnityEngine;
 using Xunit;
 
@@ -12,6 +11,7 @@ using Xunit;
 public class ServerLevelTests : IDisposable
 {
     private readonly LevelServer server;
+    private readonly string address = ServerSetup.LevelsServerAddress;
 
     public ServerLevelTests()
     {
@@ -27,18 +27,18 @@ public class ServerLevelTests : IDisposable
     public void Dispose()
     {
         server.Stop();
+        ServerSetup.LevelsServerAddress = address;
     }
 
     /// <summary>
-    /// Runs frames until the condition holds; requests complete on other threads, so each frame
-    /// also gives them a moment (bounded to about five seconds).
+    /// Runs frames (at most ten seconds' worth; a frame takes real time while a request is out)
+    /// until the condition holds.
     /// </summary>
     private static void Until(Func<bool> done)
     {
-        for (int i = 0; i < 500 && !done(); i++)
+        for (int i = 0; i < 600 && !done(); i++)
         {
             EngineHost.Step();
-            Thread.Sleep(10);
         }
         Assert.True(done());
     }
@@ -54,10 +54,8 @@ public class ServerLevelTests : IDisposable
 
     private string State(string id)
     {
-        lock (server.Levels)
-        {
-            return Stored(id) == null ? null : Stored(id).State;
-        }
+        StoredLevel level = Stored(id);
+        return level == null ? null : level.State;
     }
 
     [Fact]
@@ -70,7 +68,7 @@ public class ServerLevelTests : IDisposable
             level.description = "Two loops";
         });
         ServerLevels.Publish(The.level);
-        Until(() => Stored("community-7") != null);
+        Until(() => Stored("community-7") != null && !ServerLevels.sending);
         Assert.Equal("unchecked", State("community-7"));
         Assert.Equal(GlobalSetup.deviceID + "@" + PartnerSetup.partner, Stored("community-7").Publisher);
 
@@ -81,6 +79,7 @@ public class ServerLevelTests : IDisposable
         Assert.Equal(GameKind.RandomServerLevel, The.gameKind);
         Assert.Equal("Level01", SceneBuilders.Names[Application.loadedLevel]);
         Assert.Equal("community-7", The.level.id);
+        Assert.Contains("Ann", EngineHost.GuiLabels);
         Assert.Contains("Two loops", EngineHost.GuiLabels);
 
         TestGame.Do("click " + Localization.Get("MarkAsChecked"));
