@@ -6,19 +6,25 @@ using UnityEngine;
 public abstract class Bonus {
 	public string bonusId;
 	public BonusType bonusType;
+	protected Reward reward;
 	
-	protected Bonus(string bonusId, BonusType bonusType) {
+	protected Bonus(string bonusId, BonusType bonusType, Reward reward) {
 		this.bonusId = bonusId;
 		this.bonusType = bonusType;
+		this.reward = reward;
 	}
 	
 	public virtual void Process(BonusHistoryHolder historyHolder) {
 		Grant(GetReward());
 	}
 	
-	public abstract Reward GetReward();
+	public virtual Reward GetReward() {
+		return reward;
+	}
 	
-	public abstract Reward GetReward(int day);
+	public virtual Reward GetReward(int day) {
+		return reward;
+	}
 	
 	/// <summary>
 	/// Rubies and lives go to Wealth; the other reward types have no wealth of their own here.

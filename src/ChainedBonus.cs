@@ -8,7 +8,10 @@ public class ChainedBonus : Bonus {
 	public int days;
 	private List<Reward> rewards;
 	
-	public ChainedBonus(string id, List<Reward> rewards, int days) : base(id, BonusType.PER_DAY_CHAINED) {
+	/// <summary>
+	/// A chained bonus has no reward without a day.
+	/// </summary>
+	public ChainedBonus(string id, List<Reward> rewards, int days) : base(id, BonusType.PER_DAY_CHAINED, null) {
 		this.rewards = rewards;
 		this.days = days;
 	}
@@ -21,13 +24,6 @@ public class ChainedBonus : Bonus {
 	public override void Process(BonusHistoryHolder historyHolder) {
 		var history = historyHolder.GetHistory(bonusId);
 		Grant(GetReward(Math.Max(history.chainedUse, 0) % days + 1));
-	}
-	
-	/// <summary>
-	/// A chained bonus has no reward without a day.
-	/// </summary>
-	public override Reward GetReward() {
-		return null;
 	}
 	
 	public override Reward GetReward(int day) {
