@@ -6,7 +6,7 @@ public static class Auth
     public static object currentAuth;
 
     /// <summary>
-    /// Filled by the menu's start: the bonuses due, shown by GlobalLogic.ShowGiftsAndBonusesPopup.
+    /// Filled by the menu's first start in a run: the bonuses due, shown by GlobalLogic.ShowGiftsAndBonusesPopup.
     /// </summary>
     public static LoginData loginData;
 

@@ -17,11 +17,14 @@ public class MainMenuLogic : MonoBehaviour
     {
         BonusSetup.GrantRegistrationBonusIfAvailable();
         BonusSetup.GrantChainedBonusIfAvailable();
-        Auth.loginData = new LoginData();
-        // Premium is a purchase; only a premium account gets its bonuses.
-        if (Wealth.IsPremiumAccount())
+        // The login's data: filled once a start. Premium is a purchase; only a premium account gets its bonuses.
+        if (Auth.loginData == null)
         {
-            Auth.loginData.bonuses.AddRange(BonusSetup.ProcessAndGetPremiumBonuses());
+            Auth.loginData = new LoginData();
+            if (Wealth.IsPremiumAccount())
+            {
+                Auth.loginData.bonuses.AddRange(BonusSetup.ProcessAndGetPremiumBonuses());
+            }
         }
         GlobalLogic.ShowGiftsAndBonusesPopup();
     }

@@ -67,6 +67,12 @@ public class BonusTests
             TestGame.Do("click Accept");
             Assert.Empty(IngamePopup.shown);
 
+            // Once a start: the menu loading again pays no second premium bonus.
+            TestGame.Do("call ScenesLogic.LoadMenu", "run 1");
+            Assert.Equal("Menu", SceneBuilders.Names[Application.loadedLevel]);
+            Assert.Equal(115, Rubies());
+            Assert.Empty(IngamePopup.shown);
+
             // Never during a level.
             TestGame.Do("call ScenesLogic.LoadNextUnlockedLevel", "click Play", "run 1");
             Assert.NotNull(The.gameLogic);

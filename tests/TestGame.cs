@@ -19,6 +19,7 @@ public static class TestGame
         GameHost.Setup(prefsPath);
         // As in a fresh process: the campaign gets this run's level configs, not the last run's destroyed ones.
         CampaignConfig.GetCampaign(Campaign.FirstCampaign).Levels.Clear();
+        Auth.loginData = null;
         UnityEngine.Random.seed = seed;
         IngamePopup.shown.Clear();
     }
