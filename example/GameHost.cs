@@ -166,18 +166,23 @@ public static class GameHost
     }
 
     /// <summary>
+    /// The classes whose public static methods the scenes' buttons are wired to.
+    /// </summary>
+    private static readonly Type[] handlerTypes = { typeof(ScenesLogic), typeof(ServerLevels) };
+
+    /// <summary>
     /// What a scene button wired to a static handler does: calls Type.Method with the given
     /// arguments (a LevelConfig parameter gets the level being played).
     /// </summary>
     private static void Call(string target, string[] args)
     {
         int dot = target.LastIndexOf('.');
-        Type type = typeof(GameLogic).Assembly.GetType(target.Substring(0, dot));
-        MethodInfo method = type == null ? null : type.GetMethods(BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Static)
+        Type type = handlerTypes.FirstOrDefault(t => t.Name == target.Substring(0, dot));
+        MethodInfo method = type == null ? null : type.GetMethods(BindingFlags.Public | BindingFlags.Static)
             .FirstOrDefault(m => m.Name == target.Substring(dot + 1) && m.GetParameters().Length == args.Length);
         if (method == null)
         {
-            Out.WriteLine("no static method " + target + " with " + args.Length + " arguments");
+            Out.WriteLine("no such handler: " + target + " with " + args.Length + " arguments");
             return;
         }
         ParameterInfo[] parameters = method.GetParameters();
@@ -225,7 +230,9 @@ public static class GameHost
         {
             if (!ball.metaBall)
             {
-                parts.Add(ball.color + (ball.special != BallSpecial.None ? "(" + ball.special + ")" : string.Empty));
+                Vector3 at = ball.transform.position;
+                parts.Add(ball.color + (ball.special != BallSpecial.None ? "(" + ball.special + ")" : string.Empty)
+                    + string.Format(CultureInfo.InvariantCulture, "({0:0.0}, {1:0.0})", at.x, at.y));
             }
         }
         return parts.Count + " on path, " + waiting + " waiting: " + string.Join(" ", parts);
@@ -256,6 +263,14 @@ public static class GameHost
             foreach (ZumaPath path in level.paths)
             {
                 Out.WriteLine("path " + path.nodes.Length + " nodes, length " + path.discreteLength.ToString("0.0") + ": " + Chain(path));
+            }
+            if (The.ui.paused || The.gameLogic.Paused)
+            {
+                Out.WriteLine("paused: the chain and the cannon wait");
+            }
+            if (The.ui.RandomBoosterOverlayActive())
+            {
+                Out.WriteLine("the Random booster overlay is up: use the Random booster (click Random) to go on");
             }
             Cannon cannon = level.cannon;
             Out.WriteLine("cannon at " + (Vector2)cannon.transform.position + " ball " + Held(cannon.shootEmitter) + " next " + Held(cannon.nextBall));

@@ -29,4 +29,14 @@ public class BuildTests
         Assert.NotNull(The.level.cannon.shootEmitter.GetComponentInChildren<Ball>());
         Assert.NotNull(The.level.cannon.nextBall.GetComponentInChildren<Ball>());
     }
+
+    [Fact]
+    public void HostCallReachesOnlyTheScenesButtonHandlers()
+    {
+        TestGame.Start();
+        TestGame.Do("call Wealth.Add PREMIUM_ACCOUNT 1 PurchasePremium");
+        Assert.False(Wealth.IsPremiumAccount());
+        TestGame.Do("call ScenesLogic.LoadNextUnlockedLevel");
+        Assert.Contains(IngamePopup.shown, p => p.buttons.Contains("Play"));
+    }
 }
