@@ -231,17 +231,21 @@ public static class GameHost
             if (!ball.metaBall)
             {
                 Vector3 at = ball.transform.position;
-                parts.Add(ball.color + (ball.special != BallSpecial.None ? "(" + ball.special + ")" : string.Empty)
-                    + string.Format(CultureInfo.InvariantCulture, "({0:0.0}, {1:0.0})", at.x, at.y));
+                parts.Add(Name(ball) + string.Format(CultureInfo.InvariantCulture, "({0:0.0}, {1:0.0})", at.x, at.y));
             }
         }
         return parts.Count + " on path, " + waiting + " waiting: " + string.Join(" ", parts);
     }
 
+    private static string Name(Ball ball)
+    {
+        return ball.color + (ball.special != BallSpecial.None ? "(" + ball.special + ")" : string.Empty);
+    }
+
     private static string Held(Transform slot)
     {
         Ball ball = slot.GetComponentInChildren<Ball>();
-        return ball == null ? "none" : ball.color + (ball.special != BallSpecial.None ? "(" + ball.special + ")" : string.Empty);
+        return ball == null ? "none" : Name(ball);
     }
 
     /// <summary>
