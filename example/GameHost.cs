@@ -177,7 +177,7 @@ public static class GameHost
     private static void Call(string target, string[] args)
     {
         int dot = target.LastIndexOf('.');
-        Type type = handlerTypes.FirstOrDefault(t => t.Name == target.Substring(0, dot));
+        Type type = dot < 0 ? null : handlerTypes.FirstOrDefault(t => t.Name == target.Substring(0, dot));
         MethodInfo method = type == null ? null : type.GetMethods(BindingFlags.Public | BindingFlags.Static)
             .FirstOrDefault(m => m.Name == target.Substring(dot + 1) && m.GetParameters().Length == args.Length);
         if (method == null)

@@ -36,6 +36,7 @@ public class BuildTests
         TestGame.Start();
         TestGame.Do("call Wealth.Add PREMIUM_ACCOUNT 1 PurchasePremium");
         Assert.False(Wealth.IsPremiumAccount());
+        TestGame.Do("call LoadNextUnlockedLevel");
         TestGame.Do("call ScenesLogic.LoadNextUnlockedLevel");
         Assert.Contains(IngamePopup.shown, p => p.buttons.Contains("Play"));
     }
