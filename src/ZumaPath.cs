@@ -142,7 +142,7 @@ public class ZumaPath : MonoBehaviour
 			// node, and left is the incoming tangent of the later one.
 			var len = Bezier.CalculateCubicLength2 (
 				          previous.position, node.position,
-				          previous.position + previous.right, node.position + node.left.normalized,
+				          previous.position + previous.right, node.position + node.left,
 				          0.1f);
 			lengthsList.Add (len);
 			length += len;

@@ -33,15 +33,15 @@ public class ZumaPathRenderer : MonoBehaviour
 
 		int seg = 0;
 		foreach (var node in path.nodes) {
-			Color32 sc = new Color32(1,1,1,1);
-			var pos = new Vector4(node.position.x, node.position.y, node.position.x, node.position.y + 1.0f);
+			Color32 sc = new Color32(255,255,255,255);
+			var pos = new Vector4(node.position.x, node.position.y, node.position.x + 1.0f, node.position.y + 1.0f);
 
-			tris.Add(0 + seg*2);
-			tris.Add(3 + seg*2);
-			tris.Add(1 + seg*2);
-			tris.Add(2 + seg*2);
-			tris.Add(1 + seg*2);
-			tris.Add(3 + seg*2);
+			tris.Add(0 + seg*4);
+			tris.Add(3 + seg*4);
+			tris.Add(1 + seg*4);
+			tris.Add(2 + seg*4);
+			tris.Add(1 + seg*4);
+			tris.Add(3 + seg*4);
 
 			verts.Add(new Vector3(pos.x, pos.y));
 			verts.Add(new Vector3(pos.x, pos.w));
@@ -70,10 +70,13 @@ public class ZumaPathRenderer : MonoBehaviour
 		SimpleFill(verts, uvs, cols, tris);
 
 		MeshFilter meshFilter = GetMeshFilter();
-		// A new Mesh each call. sharedMesh below then returns this same instance.
-		meshFilter.mesh = new Mesh ();
+		// One Mesh, made on the first call and cleared and refilled on every later one.
+		if (meshFilter.sharedMesh == null) {
+			meshFilter.mesh = new Mesh ();
+		}
 
 		Mesh mesh = GetSharedMesh ();
+		mesh.Clear ();
 		mesh.name = "GeneratedMesh";
 		// Vertices must be set before triangles, or the triangle indices would refer to vertices
 		// that don't exist yet.

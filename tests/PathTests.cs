@@ -51,10 +51,16 @@ public class PathTests
         Assert.Equal(path.nodes.Select(n => n.position), terrain.vertices);
         Assert.Equal(-1, terrain.GetComponent<MeshRenderer>().sortingOrder);
 
+        // A white unit quad a node, its two triangles on its own four corners; one mesh, refilled each frame.
         Mesh mesh = path.GetComponent<MeshFilter>().sharedMesh;
         Assert.Equal(4 * path.nodes.Length, mesh.vertices.Length);
+        Vector2 node = path.nodes[3].position;
+        Assert.Equal(new Vector3(node.x + 1f, node.y + 1f), mesh.vertices[4 * 3 + 2]);
+        Assert.Equal(new[] { 12, 15, 13, 14, 13, 15 }, mesh.triangles.Skip(6 * 3).Take(6));
+        Assert.All(mesh.colors, c => Assert.Equal(Color.white, c));
         EngineHost.Step();
-        Assert.NotSame(mesh, path.GetComponent<MeshFilter>().sharedMesh);
+        Assert.Same(mesh, path.GetComponent<MeshFilter>().sharedMesh);
+        Assert.Equal(4 * path.nodes.Length, mesh.vertices.Length);
     }
 
     [Fact]
@@ -165,5 +171,12 @@ public class PathTests
         path.RemoveNode(2);
         Assert.Equal(new Vector2(10, 0), path.nodes[2].position);
         Assert.Equal(Mathf.Sqrt(17f) + Mathf.Sqrt(37f), path.length, 3);
+
+        // A tangent handle of any length: the length is taken on the curve the balls follow.
+        path.nodes[1].left = new Vector2(-3f, 0f);
+        path.discreteStep = 0.05f;
+        path.CalculateLength();
+        path.CalculateDiscretePath();
+        Assert.Equal(path.discreteLength, path.length, 1);
     }
 }

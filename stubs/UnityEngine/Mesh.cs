@@ -9,6 +9,14 @@ namespace UnityEngine
 		public Vector2[] uv = new Vector2[0];
 		public Color[] colors = new Color[0];
 
+		public void Clear ()
+		{
+			vertices = new Vector3[0];
+			triangles = new int[0];
+			uv = new Vector2[0];
+			colors = new Color[0];
+		}
+
 		public void RecalculateBounds () { }
 		public void RecalculateNormals () { }
 	}
