@@ -99,7 +99,7 @@ public static class GlobalLogic
 
 
     /// <summary>
-    /// Always returns false, so OnCollectBonusResponse never removes a bonus itself.
+    /// Always returns true, so OnCollectBonusResponse removes the bonus once it is handled.
     /// </summary>
     private static bool ApplyBonusOnStartup(BonusResponse bonus)
     {
@@ -112,7 +112,7 @@ public static class GlobalLogic
                 } break; //Everything but Ruby should be give on accepting popup, not on launch
                 default: { Debug.LogError("ApplyBonusOnStartup " + bonus.rewardType); }break;
         }
-        return false;
+        return true;
     }
 
     private static void OnCollectBonusResponse(BonusResponse bonusResponse)

@@ -67,6 +67,13 @@ public class BonusTests
             TestGame.Do("click Accept");
             Assert.Empty(IngamePopup.shown);
 
+            // A bonus of another reward is shown once and then leaves the list.
+            Auth.loginData.bonuses.Add(new BonusResponse(BonusSetup.GetBonus(BonusKind.RegistrationBonus), new Reward(RewardType.STARS, 3)));
+            GlobalLogic.ShowGiftsAndBonusesPopup();
+            Assert.IsType<BonusPopupStars>(Assert.Single(IngamePopup.shown));
+            TestGame.Do("click Collect");
+            Assert.Empty(IngamePopup.shown);
+
             // Once a start: the menu loading again pays no second premium bonus.
             TestGame.Do("call ScenesLogic.LoadMenu", "run 1");
             Assert.Equal("Menu", SceneBuilders.Names[Application.loadedLevel]);
