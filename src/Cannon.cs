@@ -368,8 +368,8 @@ public class Cannon : MonoBehaviour
             "y", startEmitterPos.y,
             "time", ShootCooldown));
 
-        // SwitchBall copies next into ball without clearing it, so next must be reassigned right
-        // after.
+        // SwitchBall copies next into ball (or empties ball when there is no next) without clearing
+        // next, so next must be reassigned right after.
         SwitchBall();
 
         next = RequestNext();
@@ -423,6 +423,7 @@ public class Cannon : MonoBehaviour
     {
         if (next == null)
         {
+            ball = null;
             return;
         }
         ball = next;

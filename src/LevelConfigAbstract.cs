@@ -39,10 +39,9 @@ public class LevelConfigAbstract : MonoBehaviour
         TimeLimit = Mathf.Max(0, TimeLimit);
         TargetScore = Mathf.Max(1, TargetScore);
 
-        // The return value is not assigned back, so these calls do not change the fields.
-        Utils.LimitLength(author, AuthorMaxLength);
-        Utils.LimitLength(authorEmail, AuthorEmailMaxLength);
-        Utils.LimitLength(description, DescriptionMaxLength);
+        author = Utils.LimitLength(author, AuthorMaxLength);
+        authorEmail = Utils.LimitLength(authorEmail, AuthorEmailMaxLength);
+        description = Utils.LimitLength(description, DescriptionMaxLength);
 
         if(WinCondition == WinCondition.NotSet) WinCondition = WinCondition.Scores;
 

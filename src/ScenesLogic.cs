@@ -100,6 +100,7 @@ public static class ScenesLogic
         AsyncOperation async = Application.LoadLevelAsync(scene);
         if ((object)async == null)
         {
+            loading = false;
             yield break;
         }
         async.allowSceneActivation = false;
@@ -127,6 +128,7 @@ public static class ScenesLogic
         AsyncOperation async = Application.LoadLevelAsync(scene);
         if ((object)async == null)
         {
+            loading = false;
             yield break;
         }
         async.allowSceneActivation = false;

@@ -7,6 +7,7 @@ public static class ServerLevels
 {
     public static string error = string.Empty;
     public static bool sending;
+    private static int requestsInFlight;
     private static string lastResult;
     /// <summary>
     /// Inside the Unity editor, check and ban requests use the mark actions; builds send the rate
@@ -49,11 +50,12 @@ public static class ServerLevels
         {
             www = new WWW(request);
         }
-        // While true, InGameMenu hides the server-level buttons, so no new request starts
-        // mid-flight.
+        // While any request is in flight, InGameMenu hides the server-level buttons, so no new
+        // request starts mid-flight.
+        requestsInFlight++;
         sending = true;
         yield return www;
-        sending = false;
+        sending = --requestsInFlight > 0;
         try
         {
             // lastResult keeps the raw response body. PlayRandomLevelCoroutine reads it after this
