@@ -22,7 +22,7 @@ public class pint
 
     public long GetValue()
     {
-        return scrambled ^ key;
+        return (int)this;
     }
 
     public static implicit operator pint(int value)
