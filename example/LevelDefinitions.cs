@@ -86,7 +86,7 @@ public static class LevelDefinitions
         for (int i = 1; i < placements.Length; i++)
         {
             int closest = path.GetClosestSegment(placements[i]);
-            int neighbor = path.GetClosesNeighbor(closest, placements[i]);
+            int neighbor = path.GetClosestNeighbor(closest, placements[i]);
             path.AddNode(placements[i], closest, neighbor);
         }
         path.CalculateDiscretePath();

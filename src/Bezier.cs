@@ -85,7 +85,7 @@ public static class Bezier
 	/// set, so chained segments don't duplicate the shared node. For example, a distance of 0.35
 	/// with step 0.1 gives start, t=0.25, t=0.5 and t=0.75.
 	/// </summary>
-	public static List<Vector2> CalulateCubicSegments2 (
+	public static List<Vector2> CalculateCubicSegments2 (
 		Vector2 start, Vector2 end,
 		Vector2 control1, Vector2 control2,
 		float step,

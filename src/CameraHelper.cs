@@ -29,9 +29,8 @@ public class CameraHelper : ScreenSizeListener
 		// spare space is above it.
 		if (toBottom)
 		{
-			float f = camera.orthographicSize;
-			float num = f - cameraHeight;
-			camera.transform.localPosition = new Vector3(0, num, -10);
+			float extraHeight = camera.orthographicSize - cameraHeight;
+			camera.transform.localPosition = new Vector3(0, extraHeight, -10);
 		}
 		else
 		{
@@ -61,12 +60,11 @@ public class CameraHelper : ScreenSizeListener
     
 	private float GetBannerPixelHeight()
 	{
-		float f = camera.orthographicSize;
-		float num = f - cameraHeight;
+		float size = camera.orthographicSize;
+		float extraHeight = size - cameraHeight;
 		// Pixels per world unit. With a 768-pixel-high screen and size 12: 768 / 12 = 64. The 3
 		// extra units give 192 px, so bannerPixelsPercent = 25.
-		float num2 = Screen.height / f;
-		float result = num * num2;
-		return result;
+		float pixelsPerUnit = Screen.height / size;
+		return extraHeight * pixelsPerUnit;
 	}
 }

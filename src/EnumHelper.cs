@@ -21,12 +21,12 @@ public static class EnumHelper{
     /// <summary>
     /// Always returns None, whatever campaign is passed.
     /// </summary>
-    public static Campaign GetPrevCampaign(Campaign campaign1)
+    public static Campaign GetPrevCampaign(Campaign campaign)
     {
         return Campaign.None;
     }
 
-    public static Campaign GetNextCampaign(Campaign campaign1)
+    public static Campaign GetNextCampaign(Campaign campaign)
     {
         return Campaign.None;
     }

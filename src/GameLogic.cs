@@ -105,12 +105,12 @@ public class GameLogic : MonoBehaviour
 
         // Logging a null level does not stop execution. This line will throw if the level is
         // missing.
-        var convProgress = ProgressLogic.GetCampaignProgress(The.level.Campaign);
+        var campaignProgress = ProgressLogic.GetCampaignProgress(The.level.Campaign);
         LevelProgress progress;
-        if (!convProgress.levelProgress.TryGetValue(The.level.Index, out progress))
+        if (!campaignProgress.levelProgress.TryGetValue(The.level.Index, out progress))
         {
             progress = new LevelProgress(0);
-            convProgress.levelProgress[The.level.Index] = progress;
+            campaignProgress.levelProgress[The.level.Index] = progress;
         }
         progress.TimesFailed++;
 
@@ -182,8 +182,7 @@ public class GameLogic : MonoBehaviour
                 float f = CampaignSetup.Campaigns[levelConfig.Campaign].GetHandicap(type, levelConfig);
                 // The cast truncates fails/requirement, so partial progress toward the next step
                 // adds nothing.
-                float result = value*(1f + f*(int) Mathf.Min(fails/requirement, 3));
-                return result;
+                return value*(1f + f*(int) Mathf.Min(fails/requirement, 3));
             }
 
         }

@@ -175,11 +175,11 @@ public static class GlobalLogic
             parameters.Add("username", Localization.Get("Username"));
         }
 
-        Campaign czystaczaka = ProgressLogic.GetMaxUnlockedCampaign();
+        Campaign maxUnlockedCampaign = ProgressLogic.GetMaxUnlockedCampaign();
 
         // The image is chosen by the highest unlocked campaign and star count, e.g.
         // "Win/FirstCampaign_3.png".
-        string winFile = ShareFunctions.GetImageFolder() + "Win/" + czystaczaka + "_" + starsCount + ".png";
+        string winFile = ShareFunctions.GetImageFolder() + "Win/" + maxUnlockedCampaign + "_" + starsCount + ".png";
 
         return new ShareObject(ShareActionTypes.Win, winFile, parameters) { CurrentLevelIndex = The.level.Index };
     }

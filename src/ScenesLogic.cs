@@ -98,7 +98,7 @@ public static class ScenesLogic
         loading = true;
         bool streaming = false;
         AsyncOperation async = Application.LoadLevelAsync(scene);
-        if ((object)async == null)
+        if (async == null)
         {
             loading = false;
             yield break;
@@ -126,7 +126,7 @@ public static class ScenesLogic
         bool streaming = false;
         Debug.Log("Application.CanStreamedLevelBeLoaded(scene) = " + Application.CanStreamedLevelBeLoaded(scene));
         AsyncOperation async = Application.LoadLevelAsync(scene);
-        if ((object)async == null)
+        if (async == null)
         {
             loading = false;
             yield break;
@@ -170,12 +170,12 @@ public static class ScenesLogic
 
     public static void LoadMapOrGame()
     {
-        LevelConfig a = ProgressLogic.GetNextUnlockedLevel();
+        LevelConfig nextLevel = ProgressLogic.GetNextUnlockedLevel();
         // The map is skipped only when skipping is allowed and a next unlocked level exists;
         // otherwise the campaign popup opens.
-        if (ProgressLogic.CanSkipMap() && (UnityEngine.Object)a != (UnityEngine.Object)null)
+        if (ProgressLogic.CanSkipMap() && nextLevel != null)
         {
-            ScenesLogic.LoadLevel(a);
+            ScenesLogic.LoadLevel(nextLevel);
             return;
         }
         CampaignSelectionScreen.ShowPopup(false);

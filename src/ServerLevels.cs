@@ -27,17 +27,17 @@ public static class ServerLevels
     /// </summary>
     private static IEnumerator ServerAction(string action, DictionaryFixed<string, string> getParams, DictionaryFixed<string, string> postParams = null)
     {
-        string serverParth = ServerSetup.LevelsServerAddress;
+        string serverPath = ServerSetup.LevelsServerAddress;
         string account = string.Format("{0}@{1}", Auth.GetClientUid(), PartnerSetup.partner);
-        StringBuilder ss = new StringBuilder();
-        ss.AppendFormat("{0}?action={1}&account={2}&game={3}", serverParth, WWW.EscapeURL(action), WWW.EscapeURL(account), The.config.gameGroup);
+        StringBuilder url = new StringBuilder();
+        url.AppendFormat("{0}?action={1}&account={2}&game={3}", serverPath, WWW.EscapeURL(action), WWW.EscapeURL(account), The.config.gameGroup);
         foreach (KeyValuePair<string, string> param in getParams)
         {
-            ss.AppendFormat("&{0}={1}", param.Key, param.Value);
+            url.AppendFormat("&{0}={1}", param.Key, param.Value);
         }
-        string request = ss.ToString();
+        string request = url.ToString();
         WWW www;
-        if ((object)postParams != null)
+        if (postParams != null)
         {
             WWWForm postData = new WWWForm();
             foreach (KeyValuePair<string, string> postParam in postParams)
@@ -78,9 +78,9 @@ public static class ServerLevels
 
     private static IEnumerator PublishCoroutine(LevelConfig level)
     {
-        DictionaryFixed<string, string> a = new DictionaryFixed<string, string>();
-        a.Add("level", level.Serialize());
-        yield return Integration.StartCoroutine(ServerAction("publish", new DictionaryFixed<string, string>(), a));
+        DictionaryFixed<string, string> postParams = new DictionaryFixed<string, string>();
+        postParams.Add("level", level.Serialize());
+        yield return Integration.StartCoroutine(ServerAction("publish", new DictionaryFixed<string, string>(), postParams));
     }
 
     public static void PlayRandomLevel(bool checkedLevel)
@@ -133,16 +133,16 @@ public static class ServerLevels
 
     public static void MarkLevelAsChecked()
     {
-        DictionaryFixed<string, string> a = new DictionaryFixed<string, string>();
-        a.Add("uid", The.level.id);
-        Integration.StartCoroutine(ServerAction(admin ? "markAsChecked" : "rateAsChecked", a, null));
+        DictionaryFixed<string, string> getParams = new DictionaryFixed<string, string>();
+        getParams.Add("uid", The.level.id);
+        Integration.StartCoroutine(ServerAction(admin ? "markAsChecked" : "rateAsChecked", getParams, null));
     }
 
     public static void MarkLevelAsBanned()
     {
-        DictionaryFixed<string, string> a = new DictionaryFixed<string, string>();
-        a.Add("uid", The.level.id);
-        Integration.StartCoroutine(ServerAction(admin ? "markAsBanned" : "rateAsBanned", a, null));
+        DictionaryFixed<string, string> getParams = new DictionaryFixed<string, string>();
+        getParams.Add("uid", The.level.id);
+        Integration.StartCoroutine(ServerAction(admin ? "markAsBanned" : "rateAsBanned", getParams, null));
         // The next random level is requested right after the ban request starts, without waiting
         // for it to finish.
         PlayRandomLevel(currentLevelIsChecked);
@@ -153,10 +153,10 @@ public static class ServerLevels
     /// </summary>
     public static void RateLevel(int rating)
     {
-        DictionaryFixed<string, string> a = new DictionaryFixed<string, string>();
-        a.Add("uid", The.level.id);
-        a.Add("rating", rating.ToString());
-        Integration.StartCoroutine(ServerAction("rate", a, null));
+        DictionaryFixed<string, string> getParams = new DictionaryFixed<string, string>();
+        getParams.Add("uid", The.level.id);
+        getParams.Add("rating", rating.ToString());
+        Integration.StartCoroutine(ServerAction("rate", getParams, null));
     }
 
     /// <summary>

@@ -18,7 +18,7 @@ public static class The
 		get
 		{
 			// Loaded once from the "ProjectConfig" prefab in Resources and cached for later calls.
-			if ((UnityEngine.Object)_config == (UnityEngine.Object)null)
+			if (_config == null)
 				_config = (UnityEngine.Resources.Load("ProjectConfig") as UnityEngine.GameObject).GetComponent<ProjectConfig>();
 			return _config;
 		}

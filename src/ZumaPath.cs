@@ -78,7 +78,7 @@ public class ZumaPath : MonoBehaviour
 	/// Returns whichever adjacent index lies nearer to pos, and ties go to index-1. Returns -1 for
 	/// index -1 or fewer than two nodes.
 	/// </summary>
-	public int GetClosesNeighbor (int index, Vector2 pos)
+	public int GetClosestNeighbor (int index, Vector2 pos)
 	{
 		int closestNeighbor = -1;
 		if (index == -1 || nodes.Length < 2) {
@@ -261,7 +261,7 @@ public class ZumaPath : MonoBehaviour
 			} else {
 				// skipLastStep leaves out the shared end node. The final node is added once after
 				// the loop.
-				var coords = Bezier.CalulateCubicSegments2 (
+				var coords = Bezier.CalculateCubicSegments2 (
 					             from.position, to.position,
 					             from.position + from.right, to.position + to.left,
 					             step, true);

@@ -159,14 +159,14 @@ public class PathTests
         foreach (Vector2 point in new[] { new Vector2(10, 0), new Vector2(4, 1), new Vector2(9, 3) })
         {
             int closest = path.GetClosestSegment(point);
-            path.AddNode(point, closest, path.GetClosesNeighbor(closest, point));
+            path.AddNode(point, closest, path.GetClosestNeighbor(closest, point));
         }
         Assert.Equal(new[] { new Vector2(0, 0), new Vector2(4, 1), new Vector2(9, 3), new Vector2(10, 0) },
             path.nodes.Select(n => n.position));
         Assert.Equal(3, path.lengths.Length);
         Assert.Equal(Mathf.Sqrt(17f) + Mathf.Sqrt(29f) + Mathf.Sqrt(10f), path.length, 3);
         // Equally near neighbours: the earlier one wins.
-        Assert.Equal(0, path.GetClosesNeighbor(1, new Vector2(4.5f, 1.5f)));
+        Assert.Equal(0, path.GetClosestNeighbor(1, new Vector2(4.5f, 1.5f)));
 
         path.RemoveNode(2);
         Assert.Equal(new Vector2(10, 0), path.nodes[2].position);
