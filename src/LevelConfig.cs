@@ -403,7 +403,7 @@ public class LevelConfig : LevelConfigAbstract
 				// Repeats the previous colour with ballRepeatChance percent. The repeatCount check
 				// caps a run at maxBallRepeatCount balls of one colour: the first ball plus max-1
 				// repeats.
-				if (Random.value * 100f < (float)this.ballRepeatChance && repeatCount < this.maxBallRepeatCount - 1)
+				if (Random.value * 100f < this.ballRepeatChance && repeatCount < this.maxBallRepeatCount - 1)
 				{
 					repeatCount++;
 					prefabIndex = lastIndex;
@@ -503,7 +503,7 @@ public class LevelConfig : LevelConfigAbstract
 		}
 		// Quests are clones of the children under MiniQuest, so the templates stay unchanged for
 		// later picks.
-		GameObject questObject = Object.Instantiate(candidates[Random.Range(0, candidates.Count)] as GameObject) as GameObject;
+		GameObject questObject = Object.Instantiate(candidates[Random.Range(0, candidates.Count)]) as GameObject;
 		questObject.SetActive(true);
 		this.activeQuest = questObject.GetComponent<Quest>();
 		// The new quest starts from the combos already reached.
@@ -585,7 +585,7 @@ public class LevelConfig : LevelConfigAbstract
 
 	private void UpdateCoinTimer(bool first = false)
 	{
-		this.nextTimeCoin = Time.time + (float)((!first) ? this.DelayBetweenCoinSpawns : this.DelayBeforeCoinSpawns);
+		this.nextTimeCoin = Time.time + (first ? this.DelayBeforeCoinSpawns : this.DelayBetweenCoinSpawns);
 	}
 
 	private void SpawnCoin()
@@ -772,8 +772,8 @@ public class LevelConfig : LevelConfigAbstract
 			float step;
 			if (this.fastRolling)
 			{
-				step = 30f * fixedDeltaTime;
-				path.speed = 30f;
+				step = RollOutSpeed * fixedDeltaTime;
+				path.speed = RollOutSpeed;
 			}
 			else
 			{
@@ -781,7 +781,7 @@ public class LevelConfig : LevelConfigAbstract
 				// falling, and is clamped so it never overshoots.
 				if (path.speed < target)
 				{
-					path.speed += 20f * fixedDeltaTime;
+					path.speed += Ball.Acceleration * fixedDeltaTime;
 					if (path.speed > target)
 					{
 						path.speed = target;
@@ -789,7 +789,7 @@ public class LevelConfig : LevelConfigAbstract
 				}
 				else if (path.speed > target)
 				{
-					path.speed -= 35f * fixedDeltaTime;
+					path.speed -= RollOutSpeedFade * fixedDeltaTime;
 					if (path.speed < target)
 					{
 						path.speed = target;
@@ -839,7 +839,7 @@ public class LevelConfig : LevelConfigAbstract
 		{
 			Ball bullet = this.bullets[index];
 			Vector2 newPosition;
-			newPosition = (Vector2)bullet.transform.position + bullet.flyDirection * 20f * fixedDeltaTime;
+			newPosition = (Vector2)bullet.transform.position + bullet.flyDirection * FlySpeed * fixedDeltaTime;
 			bullet.transform.position = newPosition;
 			if (this.OutOfBounds(newPosition))
 			{
@@ -1025,8 +1025,8 @@ public class LevelConfig : LevelConfigAbstract
 					GameSounds.PlaySound(GameSounds.SoundType.SparkWin);
 				}
 				mult++;
-				shift += 3f;
-				int added = 100;
+				shift += SparkDistance;
+				int added = SparkScore;
 				if (this.sparkProgression)
 				{
 					added *= mult;
@@ -1165,7 +1165,7 @@ public class LevelConfig : LevelConfigAbstract
 	private void IncreaseRollCombo()
 	{
 		// Combos are capped at 10.
-		if (this.rollCombos < 10)
+		if (this.rollCombos < RollComboLimit)
 		{
 			this.rollCombos++;
 		}
@@ -1177,7 +1177,7 @@ public class LevelConfig : LevelConfigAbstract
 
 	private void IncreaseShootCombo()
 	{
-		if (this.shootCombos < 10)
+		if (this.shootCombos < ShootComboLimit)
 		{
 			this.shootCombos++;
 		}
@@ -1219,18 +1219,18 @@ public class LevelConfig : LevelConfigAbstract
 				this.ApplyBallSpecial(ball);
 			}
 		}
-		center /= (float)list.Count;
+		center /= list.Count;
 		// Base score is 10 per ball. The shoot combo adds 10% per step above 1. The roll combo
 		// then adds 100% per step above 1, applied to the already raised score. Example: 3 balls
 		// give 30; shoot combo 4 adds 9 for 39; roll combo 2 adds 39 for 78.
-		int score = list.Count * 10;
+		int score = list.Count * BallCost;
 		if (this.shootCombos > 1)
 		{
-			score += (int)((float)score * (float)(this.shootCombos - 1) * 0.1f);
+			score += (int)(score * (this.shootCombos - 1) * ShootComboBonus);
 		}
 		if (this.rollCombos > 1)
 		{
-			score += (int)((float)score * (float)(this.rollCombos - 1) * 1f);
+			score += (int)(score * (this.rollCombos - 1) * RollComboBonus);
 		}
 		The.ui.AddScore(center, score, list[0].color, this.shootCombos);
 		if (this.activeQuest != null)
@@ -1248,7 +1248,7 @@ public class LevelConfig : LevelConfigAbstract
 			return;
 		}
 		// bonusCoinDropChance is a percentage, and drops happen only in ArcadeMode.
-		if (Random.value * 100f > (float)this.bonusCoinDropChance)
+		if (Random.value * 100f > this.bonusCoinDropChance)
 		{
 			return;
 		}
@@ -1293,7 +1293,7 @@ public class LevelConfig : LevelConfigAbstract
 		{
 			this.energy = 0;
 		}
-		float progress = (float)this.energy / (float)this.fullEnergy;
+		float progress = (float)this.energy / this.fullEnergy;
 		The.ui.energyBar.SetProgress(progress);
 	}
 
@@ -1323,7 +1323,7 @@ public class LevelConfig : LevelConfigAbstract
 		yield return new WaitForEndOfFrame();
 		// A zero direction makes this cast act as an overlap test: every collider within radius 5
 		// of the point.
-		RaycastHit2D[] hits = Physics2D.CircleCastAll(position, 5f, Vector3.zero);
+		RaycastHit2D[] hits = Physics2D.CircleCastAll(position, BombRadius, Vector3.zero);
 		foreach (RaycastHit2D hit in hits)
 		{
 			Ball ball = hit.collider.GetComponent<Ball>();
@@ -1344,13 +1344,13 @@ public class LevelConfig : LevelConfigAbstract
 			GameObject visual = Object.Instantiate(prefab) as GameObject;
 			visual.transform.position = ball.transform.position;
 			visual.transform.localScale = Vector3.one * 5f;
-			visual.GetComponent<ColorSplash>().Init(ball.color, 5f);
+			visual.GetComponent<ColorSplash>().Init(ball.color, SplashRadius);
 		}
 	}
 
 	public void ApplySplash(ColorKind color, Vector2 position, float radius)
 	{
-		RaycastHit2D[] hits = Physics2D.CircleCastAll(position, 5f, Vector3.zero);
+		RaycastHit2D[] hits = Physics2D.CircleCastAll(position, SplashRadius, Vector3.zero);
 		foreach (RaycastHit2D hit in hits)
 		{
 			Ball ball = hit.collider.GetComponent<Ball>();
@@ -1371,15 +1371,7 @@ public class LevelConfig : LevelConfigAbstract
 		string text = string.Empty;
 		foreach (KeyValuePair<ColorKind, int> keyValuePair in this.colorCount)
 		{
-			string current = text;
-			text = string.Concat(new object[]
-			{
-				current,
-				keyValuePair.Key,
-				" = ",
-				keyValuePair.Value,
-				"\n"
-			});
+			text += keyValuePair.Key + " = " + keyValuePair.Value + "\n";
 		}
 		GUI.Label(new Rect(0f, 0f, 300f, 300f), text);
 	}
