@@ -43,7 +43,7 @@ public static class ScenesLogic
 
     public static void LoadMenu()
     {
-        PreloadScreen.Load(1, null, MainMenuUi.SetProgress, Integration.instance);
+        PreloadScreen.Load((int)Scenes.Menu, null, MainMenuUi.SetProgress, Integration.instance);
     }
 
     private static void LoadGame()
@@ -53,12 +53,12 @@ public static class ScenesLogic
 
     public static void LoadEditor()
     {
-        LoadScene(4, MainMenuUi.SetProgress, Integration.instance);
+        LoadScene((int)Scenes.Editor, MainMenuUi.SetProgress, Integration.instance);
     }
 
     public static void LoadMap()
     {
-		PreloadScreen.Load(3, null, MainMenuUi.SetProgress, Integration.instance);
+		PreloadScreen.Load((int)Scenes.WorldMap, null, MainMenuUi.SetProgress, Integration.instance);
     }
 
     public static void LoadScene(int scene, System.Action<float> setProgress, MonoBehaviour gameObject)
@@ -159,8 +159,8 @@ public static class ScenesLogic
                 ScenesLogic.SetCampaignGameType();
                 break;
             default:
-                // Scene 1 is the menu scene loaded by LoadMenu; from there quitting does nothing.
-                if (Application.loadedLevel != 1)
+                // From the menu scene quitting does nothing.
+                if (Application.loadedLevel != (int)Scenes.Menu)
                 {
                     LoadMap();
                 }
@@ -253,10 +253,10 @@ public static class ScenesLogic
     }
 
     /// <summary>
-    /// True when scene 4, the editor, is available to load.
+    /// True when the editor scene is available to load.
     /// </summary>
     public static bool CanLoadEditor()
     {
-        return Application.CanStreamedLevelBeLoaded(4);
+        return Application.CanStreamedLevelBeLoaded((int)Scenes.Editor);
     }
 }
