@@ -4,7 +4,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Issue 10: the developer keys, pressed through the engine stand-in's Input in a running level.
+/// The developer keys, pressed through the engine stand-in's Input in a running level.
 /// </summary>
 public class CheatTests
 {

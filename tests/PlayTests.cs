@@ -5,7 +5,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Issue 3: a level played from its scene to its end, and the rules the play rests on.
+/// A level played from its scene to its end, and the rules the play rests on.
 /// </summary>
 public class PlayTests
 {
