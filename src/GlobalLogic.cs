@@ -50,9 +50,9 @@ public static class GlobalLogic
             {
                 Debug.Log("Found bonuses:");
                 Debug.Log(Auth.loginData.bonuses.Count);
-                foreach (BonusResponse bonusResponse1 in Auth.loginData.bonuses)
+                foreach (BonusResponse pendingBonus in Auth.loginData.bonuses)
                 {
-                    Debug.Log("Bonus: " + bonusResponse1);
+                    Debug.Log("Bonus: " + pendingBonus);
                 }
                 // Only the first bonus is handled; the others wait for the recheck after this
                 // popup closes.

@@ -343,11 +343,11 @@ public class LevelConfig : LevelConfigAbstract
 		this.ballContainer.parent = transform;
 		this.arcadeZone = ((!this.ArcadeMode) ? ArcadeZone.None : ArcadeZone.Down);
 		BoxCollider2D collider2D = base.collider2D as BoxCollider2D;
-		Vector2 vector = (Vector2)transform.position + collider2D.center;
+		Vector2 center = (Vector2)transform.position + collider2D.center;
 		Vector2 size = collider2D.size;
 		// Turns the collider's centre and size into a world rectangle for OutOfBounds. For
 		// example, centre (0,0) and size (20,12) give Rect(-10,-6,20,12).
-		this.bounds = new Rect(vector.x - size.x / 2f, vector.y - size.y / 2f, size.x, size.y);
+		this.bounds = new Rect(center.x - size.x / 2f, center.y - size.y / 2f, size.x, size.y);
 		collider2D.enabled = false;
 		Array values = Enum.GetValues(typeof(ColorKind));
 		for (int i = 0; i < values.Length; i++)
@@ -851,9 +851,9 @@ public class LevelConfig : LevelConfigAbstract
 				continue;
 			}
 			bool hit = false;
-			foreach (ZumaPath path2 in this.paths)
+			foreach (ZumaPath path in this.paths)
 			{
-				Ball pathBall = path2.pushBall;
+				Ball pathBall = path.pushBall;
 				while (pathBall != null)
 				{
 					// A bullet hits a ball within 1 unit. Meta, inserting and hidden balls are
